@@ -202,7 +202,7 @@ public class GarageController: MonoBehaviour
 		Debug.Log ("Cam Position" + vehicleColSelCam.position);
 		_colorSelCam.transform.position = vehicleColSelCam.position;
 		_colorSelCam.transform.rotation = vehicleColSelCam.rotation;
-		_colorSelCam.GetComponent<DragMouseOrbitDefault>().target = aboutToSelectVehicle.vehicle.transform;
+		_colorSelCam.GetComponent<OrbitCameraScript>().Target = aboutToSelectVehicle.vehicle;
 		_colorSelCam.gameObject.SetActive (true);
 		
 
@@ -310,6 +310,13 @@ public class GarageController: MonoBehaviour
 		DeavtiveAllPanels ();
 		Debug.Log ("Disable All Panels 5");
 		enviromentSelPanel.SetActive (true);
+	}
+
+	public void SelectEnviroment (int index)
+	{
+		// GameplayManager starts the car at the environment stored under this key.
+		PlayerPrefs.SetInt (ConstantIdentifiers.Selected_Enviroment, index);
+		PlayerPrefs.Save ();
 	}
 
 	public void ShowPartnerSelPanel ()

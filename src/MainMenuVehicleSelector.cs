@@ -11,7 +11,7 @@ public class MainMenuVehicleSelector : MonoBehaviour
 	public Vector3[] OriginalPositions;
 	public Vector3[] OrigianRotations;
 
-	public DragMouseOrbitAutomated MainMenuOrbit;
+	public OrbitCameraScript MainMenuOrbit;
 	public Transform SelectedVehicleTransform;
 
 	public Text Name;
@@ -70,7 +70,7 @@ public class MainMenuVehicleSelector : MonoBehaviour
 		int selectedVehicle = PlayerPrefs.GetInt(ConstantIdentifiers.Selected_Vehicle);
 		// The stored index is used unchecked; it must stay within _vehicles.
 		_vehicles [selectedVehicle].vehicle.SetActive (true);
-		MainMenuOrbit.target = _vehicles [selectedVehicle].vehicle.transform;
+		MainMenuOrbit.Target = _vehicles [selectedVehicle].vehicle;
 		_vehicles [selectedVehicle].vehicle.transform.position = SelectedVehicleTransform.position;
 		_vehicles [selectedVehicle].vehicle.transform.rotation = SelectedVehicleTransform.rotation;
 		Name.text = _vehicles [selectedVehicle].name;

@@ -4,10 +4,9 @@ using UnityEngine.UI;
 public class MusicSettings : MonoBehaviour {
 	public Toggle Carsound;
 	/// <summary>
-	/// FXmusic is private and never assigned here, so FXMusicChanged depends on it being set
-	/// elsewhere.
+	/// The effects sound toggle; FXMusicChanged stores its state under "fxmusic".
 	/// </summary>
-	private Toggle FXmusic;
+	public Toggle FXmusic;
 
 	// Use this for initialization
 	void Start () {
