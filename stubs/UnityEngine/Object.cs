@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: objects, components and behaviours, only what the game's scripts
-// call. A destroyed object equals null as in the engine; positions are world positions, and a
-// clone's fields that point at other objects are not remapped.
+// call. A destroyed object equals null as in the engine; positions are world positions, a
+// clone's fields that point at other objects are not remapped, and coroutines and Invokes run on
+// until their object is destroyed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
