@@ -49,6 +49,7 @@ public class MainMenuVehicleSelector : MonoBehaviour
 
 		}
 		SelectVehicleAtIndex ();
+		UpdateUI ();
 
 	}
 

@@ -34,9 +34,8 @@ public class OrbitCameraScript : MonoBehaviour {
     rot.z = 0;
     transform.eulerAngles = rot;
     transform.RotateAround(target, Vector3.up, y_rotate);
-    // Rotates around world left rather than the camera's own axis, then LookAt points the view
-    // back at the target.
-    transform.RotateAround(target, Vector3.left, x_rotate);
+    // Rotates around the camera's own left axis, then LookAt points the view back at the target.
+    transform.RotateAround(target, -transform.right, x_rotate);
     transform.LookAt(target); // keep camera focused
   }
 }

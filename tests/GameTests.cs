@@ -175,6 +175,12 @@ public class GameTests
 		Input.axes.Clear ();
 		AssertNear (new Vector3 (-3, 0, -5.196152f), camera.position);
 		Assert.Equal (30, camera.eulerAngles.y, 3);
+		Input.mouseButtons [0] = true;
+		Input.axes ["Mouse Y"] = 2;
+		FrameLoop.Step ();
+		Input.mouseButtons [0] = false;
+		Input.axes.Clear ();
+		AssertNear (new Vector3 (-2.598076f, -3, -4.5f), camera.position);
 	}
 
 	// Garage

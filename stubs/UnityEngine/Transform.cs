@@ -13,6 +13,8 @@ namespace UnityEngine
 		public Vector3 localScale = new Vector3 (1, 1, 1);
 		public Transform parent;
 
+		public Vector3 right => rotation * new Vector3 (1, 0, 0);
+
 		public Vector3 eulerAngles {
 			get => rotation.eulerAngles;
 			set => rotation = Quaternion.Euler (value.x, value.y, value.z);
@@ -39,6 +41,7 @@ namespace UnityEngine
 		public static Vector3 up => new Vector3 (0, 1, 0);
 		public static Vector3 left => new Vector3 (-1, 0, 0);
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator - (Vector3 a) => new Vector3 (-a.x, -a.y, -a.z);
 		public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator * (Vector3 a, float k) => new Vector3 (a.x * k, a.y * k, a.z * k);
 		public static implicit operator N.Vector3 (Vector3 v) => new N.Vector3 (v.x, v.y, v.z);
