@@ -24,6 +24,16 @@ public class GameTests
 
 	static void Enter (string trigger, GameObject other) => GameObject.Find (trigger).SendMessage ("OnTriggerEnter", other.GetComponent<Collider> ());
 
+	// One frame with the left mouse button held and the axis at 2.
+	static void Drag (string axis)
+	{
+		Input.mouseButtons [0] = true;
+		Input.axes [axis] = 2;
+		FrameLoop.Step ();
+		Input.mouseButtons [0] = false;
+		Input.axes.Clear ();
+	}
+
 	static void AssertNear (Vector3 expected, Vector3 actual)
 	{
 		Assert.True (System.Numerics.Vector3.Distance (expected, actual) < 0.001f, expected + " != " + actual);
@@ -168,18 +178,10 @@ public class GameTests
 		var camera = GameObject.Find ("MenuCamera").transform;
 		FrameLoop.Step ();
 		AssertNear (new Vector3 (0, 0, -6), camera.position);
-		Input.mouseButtons [0] = true;
-		Input.axes ["Mouse X"] = 2;
-		FrameLoop.Step ();
-		Input.mouseButtons [0] = false;
-		Input.axes.Clear ();
+		Drag ("Mouse X");
 		AssertNear (new Vector3 (-3, 0, -5.196152f), camera.position);
 		Assert.Equal (30, camera.eulerAngles.y, 3);
-		Input.mouseButtons [0] = true;
-		Input.axes ["Mouse Y"] = 2;
-		FrameLoop.Step ();
-		Input.mouseButtons [0] = false;
-		Input.axes.Clear ();
+		Drag ("Mouse Y");
 		AssertNear (new Vector3 (-2.598076f, -3, -4.5f), camera.position);
 	}
 
