@@ -9,7 +9,7 @@ public class MainMenuVehicleSelector : MonoBehaviour
 {
 	public GarageVehicleProps [] _vehicles;
 	public Vector3[] OriginalPositions;
-	public Vector3[] OrigianRotations;
+	public Vector3[] OriginalRotations;
 
 	public OrbitCameraScript MainMenuOrbit;
 	public Transform SelectedVehicleTransform;
@@ -39,13 +39,13 @@ public class MainMenuVehicleSelector : MonoBehaviour
 		// Each car's starting pose is saved so it can go back to its spot when another car is
 		// shown.
 		OriginalPositions = new Vector3[_vehicles.Length];
-		OrigianRotations = new Vector3[_vehicles.Length];
+		OriginalRotations = new Vector3[_vehicles.Length];
 
 
 		for (int counter = 0; counter < _vehicles.Length; counter ++) {
 			
 			OriginalPositions [counter] = _vehicles [counter].vehicle.transform.position;
-			OrigianRotations [counter] = _vehicles [counter].vehicle.transform.eulerAngles;
+			OriginalRotations [counter] = _vehicles [counter].vehicle.transform.eulerAngles;
 
 		}
 		SelectVehicleAtIndex ();
@@ -59,7 +59,7 @@ public class MainMenuVehicleSelector : MonoBehaviour
 		int i = PlayerPrefs.GetInt (ConstantIdentifiers.Selected_Vehicle);
 
 		_vehicles [i].vehicle.transform.position = OriginalPositions[i];
-		_vehicles [i].vehicle.transform.eulerAngles = OrigianRotations[i];
+		_vehicles [i].vehicle.transform.eulerAngles = OriginalRotations[i];
 
 		PlayerPrefs.SetInt (ConstantIdentifiers.Selected_Vehicle, LastSelectedUnlockedCar);
 		SelectVehicleAtIndex ();
@@ -132,7 +132,7 @@ public class MainMenuVehicleSelector : MonoBehaviour
 		int i = PlayerPrefs.GetInt (ConstantIdentifiers.Selected_Vehicle);
 
 		_vehicles [i].vehicle.transform.position = OriginalPositions[i];
-		_vehicles [i].vehicle.transform.eulerAngles = OrigianRotations[i];
+		_vehicles [i].vehicle.transform.eulerAngles = OriginalRotations[i];
 
 		// Wraps around: from index 0 with 5 cars, the next stored value is 4.
 		if(i == 0) {
@@ -150,7 +150,7 @@ public class MainMenuVehicleSelector : MonoBehaviour
 		int i = PlayerPrefs.GetInt (ConstantIdentifiers.Selected_Vehicle);
 
 		_vehicles [i].vehicle.transform.position = OriginalPositions[i];
-		_vehicles [i].vehicle.transform.eulerAngles = OrigianRotations[i];
+		_vehicles [i].vehicle.transform.eulerAngles = OriginalRotations[i];
 
 		// Wraps forward: from the last index the next stored value is 0.
 		if(i == _vehicles.Length - 1) {
