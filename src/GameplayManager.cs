@@ -154,7 +154,7 @@ public class GameplayManager: MonoBehaviour
 		}
 
 		// ActivateEnviroment must have run first or selectedEnv is null here.
-		activatedPlayerVehicle = Instantiate(selectedPlayerVehicle, selectedEnv.playerStartingPosition.position , selectedEnv.playerStartingPosition.rotation) as GameObject;
+		activatedPlayerVehicle = Instantiate(selectedPlayerVehicle, selectedEnv.playerStartingPosition.position , selectedEnv.playerStartingPosition.rotation);
 	}
 
 	public void StartTheMission()

@@ -23,7 +23,7 @@ namespace UnityEngine
 		public override bool Equals (object o) => base.Equals (o);
 		public override int GetHashCode () => base.GetHashCode ();
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) => ((GameObject)original).Clone (position, rotation);
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object => (T)(Object)(original as GameObject).Clone (position, rotation);
 
 		public static T[] FindObjectsOfType<T> () where T : Object => GameObject.live.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<T> ().ToArray ();
 		public static T FindObjectOfType<T> () where T : Object => FindObjectsOfType<T> ().FirstOrDefault ();
