@@ -18,7 +18,7 @@ public class OrbitCameraScript : MonoBehaviour {
     if (Input.GetMouseButton(0))
     {
       
-      var targetPosition = new Vector3(Target.transform.position.x, Target.transform.position.y, Target.transform.position.z);
+      var targetPosition = Target.transform.position;
 		Debug.Log("target"+targetPosition);
       float h = Input.GetAxis("Mouse X") * RotateAmount;
       float v = Input.GetAxis("Mouse Y") * RotateAmount;
