@@ -1,5 +1,5 @@
-// The start: builds the scenes, loads MainMenu and plays the commands typed on standard input,
-// one a line, each followed by a frame (see the README).
+// The console host: builds the scenes, loads MainMenu and plays the commands typed on
+// standard input, one a line, each followed by a frame (see the README).
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, through the example's scenes, then the rules they rest on.
+/// The game's jobs, played through the example's scenes, then the rules they rest on.
 /// </summary>
 public class GameTests
 {
